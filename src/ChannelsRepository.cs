@@ -217,7 +217,7 @@ namespace Channels.Business
 				if (profile != null)
 				{
 					string query = string.Format("from DnInvitation invitation where " +
-						"invitation.ProfileId.ProfileId = {0} and invitation.Email = '{1}'", profile.ProfileId, EscapeLiteral(friendEmail));
+						"invitation.ProfileId.ProfileId = {0} and invitation.Email = '{1}'", profile.ProfileId, EscapeLiteral(friendEmail.ToLower()));
 
 					list = Session.GetListByQuery(query);
 				}
@@ -264,7 +264,7 @@ namespace Channels.Business
 			catch(Exception e)
 			{
 				Close();
-				LogError("Error @ ChannelsRepository.CreateInvitation(DnProfile profile, string emailAddress)", e);
+				LogError("Error @ ChannelsRepository.CreateFriendship(DnProfile profile, DnProfile friendProfile)", e);
 				throw e;
 			}
 		}

@@ -1,0 +1,8 @@
+namespace Channels.Classes
+{
+	public class DnWebFeed
+	{
+		public int WebFeedId { get; set; }
+		public string Url { get; set; }
+	}
+}
