@@ -53,7 +53,7 @@ namespace Channels.Business
 		{
 			ChannelsRepository repository = new ChannelsRepository();
 			DnWebFeedSubscription webFeedSubscription = repository.GetSubscription( webFeedSubID );
-			if( webFeedSubscription != null && ( _profile == null || webFeedSubscription.ProfileId == null ||
+			if( webFeedSubscription == null || ( _profile == null || webFeedSubscription.ProfileId == null ||
 				!webFeedSubscription.ProfileId.ProfileId.Equals( _profile.ProfileId ) ) )
 				return;
 			repository.DeleteSubscription( webFeedSubscription );

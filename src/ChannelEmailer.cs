@@ -36,14 +36,14 @@ namespace Channels.Business
 
 			try
 			{
-				MailMessage msg = new MailMessage(_profile.Email, toMailAddress);
+				using MailMessage msg = new MailMessage(_profile.Email, toMailAddress);
 
 				msg.Subject = EmailSubject(emailtext, emailSubject);
 				msg.BodyEncoding = Encoding.UTF8;
 				msg.Body = emailtext;
 				msg.IsBodyHtml = false;
 
-				SmtpClient client = new SmtpClient(GetSmtpServerName());
+				using SmtpClient client = new SmtpClient(GetSmtpServerName());
 				client.Send(msg);
 			}
 			catch(Exception e)

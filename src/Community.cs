@@ -22,7 +22,7 @@ namespace Channels.Business
 		{
 			ChannelsRepository repository = new ChannelsRepository( );
 			DnFriendship friendship = repository.GetFriendship (friendshipId);
-			if (friendship != null && (_profile == null || friendship.ProfileId == null ||
+			if (friendship == null || (_profile == null || friendship.ProfileId == null ||
 				!friendship.ProfileId.ProfileId.Equals (_profile.ProfileId)))
 				return;
 			repository.DestroyFriendship (friendship);
